@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class Bones : MonoBehaviour {
+	public AudioClip sfx_break;
+	private Rigidbody2D rigBod;
+	private int health =4;
+    private float r = 4f;
+
+	void Start () {
+		rigBod = GetComponent<Rigidbody2D>();
+	}
+
+	public void Hit ()
+	{
+		health--;
+		// Each hit knocks the bones away; four hits destroy them.
+		rigBod.velocity = new Vector2(UnityEngine.Random.Range(-r, r), UnityEngine.Random.Range(r, r));
+		SFXController.PlayClip (new AudioClip[] { sfx_break });
+		if (health <= 0)
+		{
+			Destroy (this.gameObject);
+		}
+	}
+}

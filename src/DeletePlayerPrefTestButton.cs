@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members, so attaching it changes no behaviour.
+/// </summary>
+public class DeletePlayerPrefTestButton : MonoBehaviour {
+}
