@@ -97,7 +97,7 @@ namespace UnityEngine
                 if ((rb.constraints & RigidbodyConstraints2D.FreezeRotation) != 0) rb.angularVelocity = 0f;
                 rb.transform.position += (Vector3)(rb.velocity * dt);
                 if (rb.velocity.y >= 0f) continue;
-                foreach (Collider2D own in cols.Where(c => !c.isTrigger && c.attachedRigidbody == rb))
+                foreach (Collider2D own in cols.Where(c => !c.isTrigger && c.gameObject == rb.gameObject))
                     foreach (Collider2D ground in cols.Where(c => !c.isTrigger && c.attachedRigidbody == null && Overlap(own, c, 0f)))
                     {
                         own.Bounds(out Vector2 omin, out _);
