@@ -175,7 +175,7 @@ namespace UnityEngine
             foreach (GameObject g in olds)
             {
                 map[g] = new GameObject(g.name + (g == original ? "(Clone)" : ""), false) { tag = g.tag, layer = g.layer, activeSelf = g.activeSelf };
-                foreach (Component c in g.components) map[c] = (Component)typeof(Object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, null);
+                foreach (Component c in g.components) map[c] = c.Clone();
             }
             foreach (GameObject g in olds)
             {

@@ -111,6 +111,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
         public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
+        internal Component Clone() { return (Component)MemberwiseClone(); }
     }
 
     public class Behaviour : Component

@@ -38,7 +38,14 @@ namespace UnityEngine
     public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Rigidbody2D attachedRigidbody { get { for (Transform t = transform; t; t = t.parent) if (t.GetComponent<Rigidbody2D>()) return t.GetComponent<Rigidbody2D>(); return null; } }
+        public Rigidbody2D attachedRigidbody
+        {
+            get
+            {
+                for (Transform t = transform; t; t = t.parent) { Rigidbody2D rb = t.GetComponent<Rigidbody2D>(); if (rb) return rb; }
+                return null;
+            }
+        }
         internal abstract void Bounds(out Vector2 min, out Vector2 max);
     }
 
@@ -106,14 +113,11 @@ namespace UnityEngine
                         rb.velocity.y = 0f;
                     }
             }
-            cols = Colliders();
+            Rigidbody2D[] bodies = cols.Select(c => c.attachedRigidbody).ToArray();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
-                {
-                    Rigidbody2D ra = cols[i].attachedRigidbody, rb = cols[j].attachedRigidbody;
-                    if ((ra || rb) && ra != rb && Overlap(cols[i], cols[j], contact)) now.Add((cols[i], cols[j]));
-                }
+                    if ((bodies[i] || bodies[j]) && bodies[i] != bodies[j] && Overlap(cols[i], cols[j], contact)) now.Add((cols[i], cols[j]));
             var old = contacts;
             contacts = now;
             foreach (var p in now) Report(p.Item1, p.Item2, old.Contains(p) ? "Stay" : "Enter");
