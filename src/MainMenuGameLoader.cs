@@ -6,6 +6,7 @@ public class MainMenuGameLoader : MonoBehaviour
 {
 
     string next_scene;
+    string new_game_text;
 
     public Text button_text;
     public Text text_shadow;
@@ -15,6 +16,7 @@ public class MainMenuGameLoader : MonoBehaviour
     {
         // Saved progress holds a scene name; defaults to "Main" for a new game.
         next_scene = PlayerPrefs.GetString("progress", "Main");
+        new_game_text = button_text.text;
 
         // Any saved scene other than "Main" relabels the button as a continue.
         if (next_scene != "Main")
@@ -37,8 +39,10 @@ public class MainMenuGameLoader : MonoBehaviour
     public void ResetGameProgress()
     {
         SFXController.PlayClip(sfx_progress_reset);
-        // Resetting affects only the next load; next_scene keeps its value until Awake runs again.
         PlayerPrefs.SetString("progress", "Main");
+        next_scene = "Main";
+        button_text.text = new_game_text;
+        text_shadow.text = new_game_text;
     }
 
 }

@@ -284,7 +284,7 @@ public class Platformer2DUserControl : MonoBehaviour
 
     private bool allowed2Move = true;
     void FreezeMovement(bool b){
-        allowed2Move = false;
+        allowed2Move = !b;
     }
     
 

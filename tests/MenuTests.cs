@@ -17,6 +17,12 @@ public class MenuTests : EngineTest
         Assert.Null(GameObject.Find("Final Chapter"));
         Click("Play");
         Assert.Equal("Chapter 2", SceneManager.GetActiveScene().name);
+        Open("Menu");
+        Click("Reset");
+        Assert.Equal("Play", GameObject.Find("PlayText").GetComponent<Text>().text);
+        Assert.Equal("Play", GameObject.Find("PlayShadow").GetComponent<Text>().text);
+        Click("Play");
+        Assert.Equal("Main", SceneManager.GetActiveScene().name);
     }
 
     [Fact]

@@ -22,6 +22,17 @@ public class PlayerTests : EngineTest
         Assert.Equal(-3.6f, body.velocity.x, 3);
         Input.SetKey(KeyCode.LeftControl, false);
         Input.SetAxis("Horizontal", 0f);
+        Engine.Frame();
+
+        player.SendMessage("FreezeMovement", true);
+        Input.SetAxis("Horizontal", 1f);
+        Engine.Run(0.1f);
+        Assert.Equal(0f, body.velocity.x);
+        player.SendMessage("FreezeMovement", false);
+        Engine.Run(0.1f);
+        Assert.True(body.velocity.x > 0f);
+        Input.SetAxis("Horizontal", 0f);
+        Engine.Frame();
 
         Input.Press("Jump");
         Engine.Run(0.3f);
