@@ -129,7 +129,7 @@ public class Enemy : MonoBehaviour
         if (health <= 0 && !isDEAD)
         {
             isDEAD = true;
-            GameObject cache = (GameObject)Instantiate(fall_apart_skeleton_prefab, transform.position, transform.rotation);
+            GameObject cache = Instantiate(fall_apart_skeleton_prefab, transform.position, transform.rotation);
             SetSkeletonPiecesMoving(cache);
             // Uses lossyScale so the pieces match the world size and facing of the enemy,
             // including the flipped x sign.

@@ -96,7 +96,7 @@ public class Platformer2DUserControl : MonoBehaviour
                 axe_on_back.SetActive(false);
             }
             
-            GameObject clone = Instantiate(thrown_Axe_prefab, projectile_spwn_pnt.position, thrown_Axe_prefab.transform.rotation) as GameObject;
+            GameObject clone = Instantiate(thrown_Axe_prefab, projectile_spwn_pnt.position, thrown_Axe_prefab.transform.rotation);
 
             clone.GetComponent<BattleAxeThrown>().EnableGroundThud();
 
@@ -151,7 +151,7 @@ public class Platformer2DUserControl : MonoBehaviour
 
     void DropAxe(){
         if(isHoldingAxe == true){
-            GameObject clone = Instantiate(thrown_Axe_prefab, projectile_spwn_pnt.position, thrown_Axe_prefab.transform.rotation) as GameObject;
+            GameObject clone = Instantiate(thrown_Axe_prefab, projectile_spwn_pnt.position, thrown_Axe_prefab.transform.rotation);
 
             Vector3 throw_force;
             float torque = -0.1f;
