@@ -4,7 +4,7 @@ public class Bones : MonoBehaviour {
 	public AudioClip sfx_break;
 	private Rigidbody2D rigBod;
 	private int health =4;
-    private float r = 4f;
+    private float knock_speed = 4f;
 
 	void Start () {
 		rigBod = GetComponent<Rigidbody2D>();
@@ -14,7 +14,7 @@ public class Bones : MonoBehaviour {
 	{
 		health--;
 		// Each hit knocks the bones away; four hits destroy them.
-		rigBod.velocity = new Vector2(UnityEngine.Random.Range(-r, r), UnityEngine.Random.Range(r, r));
+		rigBod.velocity = new Vector2(UnityEngine.Random.Range(-knock_speed, knock_speed), UnityEngine.Random.Range(knock_speed, knock_speed));
 		SFXController.PlayClip (new AudioClip[] { sfx_break });
 		if (health <= 0)
 		{

@@ -10,9 +10,9 @@ public class InterceptForBossBattle : MonoBehaviour {
         // Only applies when the boss flag was saved earlier; needs an object tagged Player.
         if (PlayerPrefs.GetInt("Boss", 0) == 1)
         {
-            GameObject c = GameObject.FindGameObjectWithTag("Player");
+            GameObject player = GameObject.FindGameObjectWithTag("Player");
             SFXController.PlayClip(sfx_teleport);
-            c.transform.position = teleport_loc.position;
+            player.transform.position = teleport_loc.position;
         }
     }
 }
