@@ -9,7 +9,7 @@ using static Scenes;
 public class HelperTests : EngineTest
 {
     [Fact]
-    public void J13_CamerasFollowTheFishingLineCurvesAndThePixelCameraCycles()
+    public void CamerasFollowTheFishingLineCurvesAndThePixelCameraCycles()
     {
         Transform player = Begin();
         Transform cam = Camera.main.transform;
@@ -54,7 +54,7 @@ public class HelperTests : EngineTest
     }
 
     [Fact]
-    public void J14_PartsRunWhileSeenOrNearAndSpritesFaceTheirMotion()
+    public void PartsRunWhileSeenOrNearAndSpritesFaceTheirMotion()
     {
         Transform player = Begin();
         GameObject seen = null, part = null;
@@ -102,7 +102,7 @@ public class HelperTests : EngineTest
     }
 
     [Fact]
-    public void J15_ATouchOnGSetsTheEndPointAndA2DHitOnGIsReported()
+    public void ATouchOnGSetsTheEndPointAndA2DHitOnGIsReported()
     {
         TouchController touch = null;
         Build(() =>
@@ -126,7 +126,7 @@ public class HelperTests : EngineTest
     }
 
     [Fact]
-    public void J16_EventsFireOnAwakeDestroyIntervalAndDelay()
+    public void EventsFireOnAwakeDestroyIntervalAndDelay()
     {
         int awake = 0, destroyed = 0, repeated = 0, delayed = 0;
         UnityEvent Counting(System.Action count) { UnityEvent e = new UnityEvent(); e.AddListener(() => count()); return e; }

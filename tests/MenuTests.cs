@@ -7,7 +7,7 @@ using static Scenes;
 public class MenuTests : EngineTest
 {
     [Fact]
-    public void J1_SavedProgressRelabelsPlayAndLoadsIt()
+    public void SavedProgressRelabelsPlayAndLoadsIt()
     {
         PlayerPrefs.SetString("progress", "Chapter 2");
         Open("Menu");
@@ -26,7 +26,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J1_ResetExitDeletePrefsFinalChapterAndANewGame()
+    public void ResetExitDeletePrefsFinalChapterAndANewGame()
     {
         PlayerPrefs.SetInt("final chapter", 1);
         Open("Menu");
@@ -49,7 +49,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J2_AnyOtherCodeKeepsTheSupporterLockAndTheEnchantmentGoes()
+    public void AnyOtherCodeKeepsTheSupporterLockAndTheEnchantmentGoes()
     {
         Open("Menu");
         PatreonEntryCode entry = Find<PatreonEntryCode>();

@@ -7,7 +7,7 @@ using static Scenes;
 public class PlayerTests : EngineTest
 {
     [Fact]
-    public void J3_WalkTurnCrouchAndJump()
+    public void WalkTurnCrouchAndJump()
     {
         Transform player = Begin();
         Rigidbody2D body = player.GetComponent<Rigidbody2D>();
@@ -47,7 +47,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void J12_PlayClipPlaysOneOfTheSetAndPitchFluxuates()
+    public void PlayClipPlaysOneOfTheSetAndPitchFluxuates()
     {
         AudioSource source = null;
         Build(() =>
@@ -64,7 +64,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void J6_DamageToDeathOpensTheDeathScreenAndContinueReloads()
+    public void DamageToDeathOpensTheDeathScreenAndContinueReloads()
     {
         Begin();
         GameObject.FindGameObjectWithTag("Player").SendMessage("ApplyDamage", 18);
@@ -81,7 +81,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void J4_Fire1SwingsOrPunchesAndTheHandAxeAndFistHitWhatTheyTouch()
+    public void Fire1SwingsOrPunchesAndTheHandAxeAndFistHitWhatTheyTouch()
     {
         Transform player = Begin();
         Platformer2DUserControl control = player.GetComponent<Platformer2DUserControl>();
@@ -142,7 +142,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void J5_ThrownAxeFliesHitsThudsOnceAndIsPickedUpBelowTwo()
+    public void ThrownAxeFliesHitsThudsOnceAndIsPickedUpBelowTwo()
     {
         Transform player = Begin();
         Platformer2DUserControl control = player.GetComponent<Platformer2DUserControl>();
@@ -187,7 +187,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void J6_BottleHealsToMaxAndTheKillZoneKillsOnce()
+    public void BottleHealsToMaxAndTheKillZoneKillsOnce()
     {
         Transform player = Begin();
         player.SendMessage("ApplyDamage", 10);
@@ -214,7 +214,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void J10_CancelAndTheOverlayPauseOnlyAfterBeginAndNotAfterDeath()
+    public void CancelAndTheOverlayPauseOnlyAfterBeginAndNotAfterDeath()
     {
         Open("Main");
         Input.Press("Cancel");

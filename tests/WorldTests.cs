@@ -13,7 +13,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void J7_SightedPlayerIsChasedAttackedAndTheEnemyFallsApart()
+    public void SightedPlayerIsChasedAttackedAndTheEnemyFallsApart()
     {
         Transform player = Begin();
         Enemy enemy = Find<Enemy>();
@@ -53,7 +53,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void J7_SquidsStopFlyingInTheFieldAndAMushroomRearmsAfter12s()
+    public void SquidsStopFlyingInTheFieldAndAMushroomRearmsAfter12s()
     {
         Squid squid = null;
         Enemy enemy = null;
@@ -97,7 +97,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void J8_BossSpawnsOnceTeleportsOnItsTimerAndItsDeathEndsTheGame()
+    public void BossSpawnsOnceTeleportsOnItsTimerAndItsDeathEndsTheGame()
     {
         Transform player = null;
         GameObject trigger = null;
@@ -158,7 +158,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void J9_LavaBrickSpellWaterAndPortalAct()
+    public void LavaBrickSpellWaterAndPortalAct()
     {
         Transform player = Begin();
         Enemy enemy = Find<Enemy>();
@@ -224,7 +224,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void J9_RocksHurtWhenFastBoatsArePushedDustPlaysAndEffectsGo()
+    public void RocksHurtWhenFastBoatsArePushedDustPlaysAndEffectsGo()
     {
         Transform player = Begin();
         Enemy enemy = Find<Enemy>();
@@ -273,7 +273,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void J11_DialoguesDuckTheMusicItSwapsOnceAndPrefabsSpawn()
+    public void DialoguesDuckTheMusicItSwapsOnceAndPrefabsSpawn()
     {
         Transform player = Begin();
         AudioSource music = GameObject.FindGameObjectWithTag("Music").GetComponent<AudioSource>();
@@ -319,7 +319,7 @@ public class WorldTests : EngineTest
     }
 
     [Fact]
-    public void J11_EndEventsSaveAndMoveOnAndTheEndingsWipeSaves()
+    public void EndEventsSaveAndMoveOnAndTheEndingsWipeSaves()
     {
         Build(() =>
         {
