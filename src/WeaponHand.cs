@@ -20,8 +20,7 @@ public class WeaponHand : MonoBehaviour
 
 	void OnCollisionEnter2D(Collision2D coll)
 	{
-		string tag = coll.gameObject.tag;
-		switch (tag)
+		switch (coll.gameObject.tag)
 		{
 			case "Enemy":
 				coll.gameObject.SendMessage("ApplyDamage", damage);
