@@ -21,6 +21,7 @@ namespace UnityEngine
         internal static readonly List<Routine> routines = new List<Routine>();
         internal static bool building;
         static float fixed_time;
+        static double clock;
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         internal class Invocation
@@ -58,7 +59,7 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.deltaTime = frameTime * Time.timeScale;
-            Time.time += Time.deltaTime;
+            Time.time = (float)(clock += Time.deltaTime);
             foreach (MonoBehaviour b in Running()) if (!b.started && b.live) { b.started = true; Call(b, "Start"); }
             for (fixed_time += Time.deltaTime; fixed_time >= Time.fixedDeltaTime - 1e-5f; fixed_time -= Time.fixedDeltaTime)
             {
